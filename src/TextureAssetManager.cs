@@ -1,0 +1,32 @@
+/// <summary>
+/// Lowercased keys make names that differ only in case share one TextureAsset.
+/// </summary>
+public class TextureAssetManager : AssetManager
+{
+	private static TextureAssetManager ins;
+
+	public static TextureAssetManager Singleton
+	{
+		get
+		{
+			if (ins == null)
+			{
+				ins = new TextureAssetManager();
+				// Registered under ResourceType.Texture only on first access of this property.
+				AddResourceMgr(ResourceType.Texture, ins);
+			}
+			return ins;
+		}
+	}
+
+	protected override Asset getOrCreateResourceRefObj(string name)
+	{
+		string text = name.ToLower();
+		if (!assets.TryGetValue(text, out var value))
+		{
+			value = new TextureAsset(this, text);
+			assets[text] = value;
+		}
+		return value;
+	}
+}
