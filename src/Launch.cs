@@ -37,6 +37,7 @@ public class Launch : MonoBehaviour
         gameObject.AddComponent<LuaUpdateManager>();
 
         IOTools.Init();
+        BigNumber.Init();
         ScriptManager.Singleton.Init();
         DontDestroyOnLoad(this.gameObject);
     }

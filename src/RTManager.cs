@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Base
+{
+    public class RTManager : MonoBehaviour
+    {
+    }
+}

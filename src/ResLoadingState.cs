@@ -1,0 +1,6 @@
+public enum ResLoadingState
+{
+	LOADSTATE_NONE,
+	LOADSTATE_LOADING,
+	LOADSTATE_LOADED
+}

@@ -1,0 +1,7 @@
+public enum ResourceType
+{
+	Mesh,
+	Model,
+	Texture,
+	SceneObject
+}
