@@ -19,7 +19,7 @@ using Log = CommonTool.Log;
 /// </summary>
 public class AdSdkManager : MonoBehaviour
 {
-	[HideInInspector] private bool IsEnableUse;
+	[HideInInspector] public bool IsEnableUse;
 	[HideInInspector] private bool isInit;
 	public InputField field;
 	public TextAsset adPlacementAsset;

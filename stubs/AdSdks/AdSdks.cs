@@ -22,6 +22,7 @@ namespace AdSdks
             this.rewarded = rewarded;
             this.fullScreen = fullScreen;
             Hide();
+            IsLoaded = false;
             pending = LeanTween.delayedCall(0.1f, () =>
             {
                 IsLoaded = !string.IsNullOrEmpty(AppId) && !string.IsNullOrEmpty(placementId);

@@ -39,7 +39,8 @@ public class StartTests
             CS.Launch.Singleton:RegisterApplicationQuitAct(function()
                 CS.UnityEngine.Debug.Log('counted ' .. u .. ' ' .. f .. ' ' .. l)
             end)", 12);
-        Assert.Contains("counted 12 12 12", output);
+        // Launch starts in the first frame and adds LuaUpdateManager, which runs from the second.
+        Assert.Contains("counted 11 11 11", output);
     }
 
     [Fact]
