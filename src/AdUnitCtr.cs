@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using FairyGUI;
-using CommonTool;
 
 /// <summary>
 /// One placement: a view per registered network source, in config order. They load one after

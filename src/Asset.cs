@@ -85,12 +85,13 @@ public class ModelAsset : Asset
 
 	/// <summary>
 	/// The prefab carries a holder naming this asset, so every copy Instantiate makes holds one
-	/// reference from its Awake (the prefab itself gets no messages).
+	/// reference from its Awake (the prefab itself gets no messages). Resources keeps the prefab,
+	/// so a reload finds the holder already there.
 	/// </summary>
 	protected override Object LoadObject()
 	{
 		GameObject prefab = Resources.Load<GameObject>(name);
-		if (prefab != null)
+		if (prefab != null && prefab.GetComponent<InstanceAssetRefHolder>() == null)
 		{
 			InstanceAssetRefHolder holder = prefab.AddComponent<InstanceAssetRefHolder>();
 			holder.resType = ResourceType.Model;

@@ -73,14 +73,14 @@ public static class Resources
 	public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 	public static Object Load(string path) => Load(path, typeof(Object));
 
-	// The file Resources/<path>.<any extension> under dataPath; one object per file and type.
+	// The file Resources/<path>.<any extension> under dataPath; the same object while it lives.
 	public static Object Load(string path, Type t)
 	{
 		string dir = Path.Combine(Application.dataPath, "Resources", Path.GetDirectoryName(path) ?? ""), n = Path.GetFileName(path);
 		var f = Directory.Exists(dir) ? Directory.GetFiles(dir).FirstOrDefault(x => Path.GetFileNameWithoutExtension(x) == n) : null;
 		if (f == null) return null;
-		if (t.IsAbstract || t == typeof(Object))
-			t = Path.GetExtension(f) switch { ".prefab" => typeof(GameObject), ".png" or ".jpg" => typeof(Texture2D), ".wav" or ".mp3" or ".ogg" => typeof(AudioClip), _ => typeof(TextAsset) };
+		var k = Path.GetExtension(f) switch { ".prefab" => typeof(GameObject), ".png" or ".jpg" => typeof(Texture2D), ".wav" or ".mp3" or ".ogg" => typeof(AudioClip), _ => typeof(TextAsset) };
+		if (t.IsAssignableFrom(k)) t = k;
 		if (cache.TryGetValue(f + t, out var o) && o) return o;
 		o = t == typeof(TextAsset) ? new TextAsset { text = File.ReadAllText(f), bytes = File.ReadAllBytes(f) }
 			: t == typeof(GameObject) ? new GameObject(n, true)

@@ -43,12 +43,18 @@ public class AdTests
         return "{\"source_name\":\"" + network + "\",\"placement_id\":\"" + id + "\"}";
     }
 
+    /// <summary>Runs frames for that many seconds of frame time.</summary>
+    static void Wait(float seconds)
+    {
+        GameFixture.Frames((int)Math.Ceiling(seconds / Time.deltaTime));
+    }
+
     /// <summary>LoadToShowAd, then frames; the callbacks it got.</summary>
-    static List<string> Show(AdSdkManager m, string name, float timeout = 5, GComponent parent = null, int frames = 20)
+    static List<string> Show(AdSdkManager m, string name, float timeout = 5, GComponent parent = null, float wait = 0.5f)
     {
         var got = new List<string>();
         m.LoadToShowAd(name, timeout, (n, r) => got.Add(n + ":" + r), parent);
-        GameFixture.Frames(frames);
+        Wait(wait);
         return got;
     }
 
@@ -63,7 +69,7 @@ public class AdTests
             m:LoadToShowAd('reward_video', 5, cb)
             m:LoadToShowAd('nowhere', 5, cb)");
         Assert.Equal("nowhere:0", GameFixture.Lua("return ad_got[1]")[0]);
-        GameFixture.Frames(15);
+        Wait(0.5f);
         Assert.Equal("reward_video:1", GameFixture.Lua("return ad_got[2]")[0]);
     }
 
@@ -98,10 +104,10 @@ public class AdTests
         Assert.False(m.IsInCD("cd"));
         Assert.False(m.IsCanShow("cd", true));
         m.SeqLoadAdNotShow("cd");
-        GameFixture.Frames(10);
+        Wait(0.2f);
         Assert.False(m.IsShowing("cd"));
         Assert.True(m.IsCanShow("cd", true));
-        Assert.Equal(new[] { "cd:1" }, Show(m, "cd", frames: 70));
+        Assert.Equal(new[] { "cd:1" }, Show(m, "cd", wait: 2.2f));
         Assert.True(m.IsInCD("cd"));
         m.AddAdIntervalTimes("cd");
         Assert.False(m.IsInCD("cd"));
@@ -110,7 +116,7 @@ public class AdTests
         Assert.True(m.IsShowing("cd"));
         m.AddAdIntervalTimes("cd");
         Assert.True(m.IsInCD("cd"));
-        GameFixture.Frames(70);
+        Wait(2.2f);
         Assert.False(m.IsInCD("cd"));
     }
 
@@ -149,7 +155,7 @@ public class AdTests
         UIPackage.AddPackage(pkg);
         var parent = UIPackage.CreateObject("AdTestPkg", "Native").asCom;
         var m = Make();
-        Assert.Empty(Show(m, "shop_native", parent: parent, frames: 10));
+        Assert.Empty(Show(m, "shop_native", parent: parent, wait: 0.2f));
         var view = (SdkAdView<AudienceNetwork.AudienceNetworkAds>)m.GetAdUnitCtr("shop_native").views[0];
         Assert.True(view.isShowing && parent.visible);
         Assert.Equal(new Rect(10, 20, 300, 150), view.baseNative.mediaViewRect);
@@ -171,7 +177,7 @@ public class AdTests
         var got = new List<string>();
         m.LoadToShowAd("reward_video", 5, (n, r) => got.Add(n));
         m.CancelAllAdsShow();
-        GameFixture.Frames(20);
+        Wait(0.5f);
         Assert.Empty(got);
         Assert.False(m.IsShowing("reward_video"));
     }

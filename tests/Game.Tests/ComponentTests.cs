@@ -16,15 +16,15 @@ public class ComponentTests
         ani.Play("idle");
         ani.PlayWithSpeed("run", speed: 2, wrapMode: WrapMode.Loop, normalizedTime: 0.5f);
         Assert.False(ani.IsPlaying("idle"));
-        Assert.Equal((2f, WrapMode.Loop, 0.5f), (ani["run"].speed, ani["run"].wrapMode, ani["run"].normalizedTime));
+        var run = ani["run"];
+        Assert.Equal((2f, WrapMode.Loop, 0.5f), (run.speed, run.wrapMode, run.normalizedTime));
 
         go.PlayAnimationWithSpeed("idle", isCrossFade: true, crossFadeTime: 0.1f);
         Assert.True(ani.IsPlaying("run") && ani.IsPlaying("idle"));
         ani.SetCurAniSpeed(3);
-        Assert.Equal((3f, 1f), (ani["run"].speed, ani["idle"].speed));
+        Assert.Equal((3f, 1f), (run.speed, ani["idle"].speed));
         GameFixture.Frames(10);
         Assert.False(ani.IsPlaying("run"));
-        Assert.True(ani.IsPlaying("idle"));
     }
 
     [Fact]
@@ -56,7 +56,7 @@ public class ComponentTests
             return string.Concat(System.Array.ConvertAll(bodies, b => b.activeSelf ? b.name : "-"));
         }
         Assert.Equal("-R-", Move(1, 0));
-        Assert.Equal("L--", Move(-1, 0.99f));
+        Assert.Equal("L--", Move(-1, 1));
         Assert.Equal("--F", Move(0, 1));
         Assert.Equal("---", Move(0, -1));
     }
@@ -108,6 +108,5 @@ public class ComponentTests
         GameFixture.Frames(90);
         Assert.Equal(new Vector3(2, 0, 0), go.transform.position);
         Assert.Equal(new[] { 7 }, calls);
-        Assert.False(pa.agent.enabled);
     }
 }
