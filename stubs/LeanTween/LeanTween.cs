@@ -8,8 +8,6 @@ public class LTDescr
 	public int uniqueId;
 	internal float left;
 	internal Action<object> act;
-	internal object param;
-	public LTDescr setOnCompleteParam(object p) { param = p; return this; }
 }
 
 public static class LeanTween
@@ -35,7 +33,7 @@ public static class LeanTween
 		{
 			if (!calls.Contains(d) || (d.left -= Time.deltaTime) > 1e-4f) continue;
 			calls.Remove(d);
-			try { d.act(d.param); } catch (Exception e) { Debug.LogError(e); }
+			try { d.act(null); } catch (Exception e) { Debug.LogError(e); }
 		}
 	}
 }

@@ -60,7 +60,6 @@ public struct Matrix4x4
 {
 	M16 m;
 	public float this[int row, int column] { get => m[column * 4 + row]; set => m[column * 4 + row] = value; }
-	public static Matrix4x4 identity => Translate(Vector3.zero);
 	public static Matrix4x4 Translate(Vector3 v)
 	{
 		var a = new Matrix4x4();
@@ -89,13 +88,11 @@ public static class Mathf
 	public static float Pow(float f, float p) => MathF.Pow(f, p);
 	public static float Min(float a, float b) => Math.Min(a, b);
 	public static float Max(float a, float b) => Math.Max(a, b);
-	public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
 }
 
 public static class Random
 {
 	static System.Random r = new System.Random();
-	public static void InitState(int seed) => r = new System.Random(seed);
 	// Both ends included.
 	public static float Range(float min, float max) => min + (float)r.NextDouble() * (max - min);
 	// max excluded.

@@ -152,7 +152,6 @@ public class Transform : Component
 	public Vector3 localPosition { get; set; }
 	public Vector3 position { get => p is null ? localPosition : p.position + localPosition; set => localPosition = p is null ? value : value - p.position; }
 	public Transform parent { get => p; set => SetParent(value); }
-	public int childCount => kids.Count;
 	public Transform GetChild(int i) => kids[i];
 	public Matrix4x4 localToWorldMatrix => Matrix4x4.Translate(position);
 

@@ -51,7 +51,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		static List<string> loaded = new();
-		public static int sceneCount => loaded.Count;
 		public static Scene GetSceneByName(string name) => new Scene { name = name, isLoaded = loaded.Contains(name) };
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
