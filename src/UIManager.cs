@@ -31,7 +31,7 @@ public class UIManager : SingletonTemplate<UIManager>
 
     /// <summary>
     /// A registered window type of that name, else (when the bridge is registered) a Lua window
-    /// of the script of that name. An open window is shown again.
+    /// of the script of that name. A window already open is not made again.
     /// </summary>
     public BaseWindow OpenWindow(string name)
     {
