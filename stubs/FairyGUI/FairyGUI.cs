@@ -68,7 +68,9 @@ public class Window
     protected virtual void OnHide() { }
 }
 
-// Package file format: see helper-rules / README ("component Name", "kind name [x y w h]", "controller name pages...").
+// A package is a text file named after it: "component Name" starts a component, then its children as
+// "kind name [x y width height]" (kind: component, loader, progress, button, graph, text) and its
+// controllers as "controller name page1 page2 ..."; "#" starts a comment.
 public class UIPackage
 {
     static Dictionary<string, UIPackage> packages = new Dictionary<string, UIPackage>();

@@ -1,4 +1,4 @@
-// Stand-in for XLua (Tencent's Lua binding for Unity): a real Lua 5.4 state (KeraLua) with require loaders, CS.* and Lua<->C# values.
+// Stand-in for XLua (a Lua binding for Unity): a real Lua 5.4 state (KeraLua) with require loaders, CS.* and Lua<->C# values.
 using System;
 using System.Collections.Generic;
 using System.Linq;
