@@ -1,5 +1,4 @@
 using System.IO;
-using Base;
 using UnityEngine;
 
 /// <summary>
@@ -44,7 +43,7 @@ public static class Program
 
     static TextAsset LoadConfig(string name)
     {
-        string text = IOTools.ReadText("Config/" + name);
+        string text = AdSdkGroup.FileTool.loadConfigFile(name);
         return text == null ? null : new TextAsset(text);
     }
 }
