@@ -28,9 +28,14 @@ public class ScriptManager : SingletonTemplate<ScriptManager>
         }
     }
 
+    private static string ReadScript(string scriptName)
+    {
+        return IOTools.ReadText("Lua/" + scriptName.Replace('.', '/') + ".lua");
+    }
+
     private static byte[] LoadScript(ref string scriptName)
     {
-        string text = IOTools.ReadText("Lua/" + scriptName.Replace('.', '/') + ".lua");
+        string text = ReadScript(scriptName);
         return text == null ? null : Encoding.UTF8.GetBytes(text);
     }
 
@@ -39,7 +44,7 @@ public class ScriptManager : SingletonTemplate<ScriptManager>
     /// </summary>
     public LuaTable CallLuaNewWindowFunc(string scriptName)
     {
-        string text = IOTools.ReadText("Lua/" + scriptName + ".lua");
+        string text = ReadScript(scriptName);
         if (text == null)
         {
             return null;
