@@ -174,7 +174,7 @@ public class AdSdkManager : MonoBehaviour
 
 	public void CancelAllAdsShow()
 	{
-		if (adGroup == null)
+		if (adUnitGroup == null)
 		{
 			return;
 		}

@@ -4,7 +4,7 @@ using CommonTool;
 
 /// <summary>
 /// Load and show state for one network and placement. The state moves notLoad -&gt; loading -&gt;
-/// loadSuccess, and back to notLoad on failure, timeout or close.
+/// loadSuccess, and back to notLoad on failure, timeout, close or a cancel while loading.
 /// </summary>
 public class BaseAdViewCtr : MonoBehaviour
 {   
@@ -195,6 +195,8 @@ public class BaseAdViewCtr : MonoBehaviour
 
     void OnDestroy()
     {
+        LeanTween.cancel(delayLoadTimer);
+        LeanTween.cancel(timeoutTimer);
         Destroy();
     }
     #region Action
@@ -203,6 +205,11 @@ public class BaseAdViewCtr : MonoBehaviour
     {
         LeanTween.cancel(delayLoadTimer);
         LeanTween.cancel(timeoutTimer);
+        // Without its timeout a load left in loading would block every later LoadToShowAd.
+        if (loadState == AdLoadState.loading)
+        {
+            loadState = AdLoadState.notLoad;
+        }
         if (isShowing)
         {
             Hide();

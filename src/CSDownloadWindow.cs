@@ -80,7 +80,10 @@ public class CSDownloadWindow : BaseWindow
 
     protected override void OnClose()
     {
-        
+        // A reopened window is a new instance, so this one's listeners go with it.
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(100,onBeginDownloadResFiles);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(101,onFileDownloaded);
+        SingletonTemplate<EventDispatcher>.Singleton.RemoveListener(102,onFileDownloading);
     }
 
     public override void HandleMessage(int msgId,object para)

@@ -27,6 +27,11 @@ public class ChangeBodyByMoveDir : MonoBehaviour
     void LateUpdate()
     {
         Vector3 dir = transform.position - oldPositon;
+        // A frame without movement has no direction, so every body keeps its current state.
+        if (dir == Vector3.zero)
+        {
+            return;
+        }
         // Checks left, right, front and back in that order, and the first direction within 45
         // degrees wins. Angles exactly on a boundary go to the earlier one. When none match, every
         // body keeps its current state. Missing bodies are skipped.

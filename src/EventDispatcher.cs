@@ -14,6 +14,15 @@ namespace EventManager
             listeners[eventId] = current + listener;
         }
 
+        public void RemoveListener(int eventId, Action<int, object> listener)
+        {
+            Action<int, object> current;
+            if (listeners.TryGetValue(eventId, out current))
+            {
+                listeners[eventId] = current - listener;
+            }
+        }
+
         public void DispatchEvent(int eventId, object para)
         {
             Action<int, object> current;

@@ -43,7 +43,7 @@ using Object = UnityEngine.Object;
             {
                 for (int i = 0; i < textureFiles.Count; i++)
                 {
-                    if (textureFiles != null)
+                    if (textureFiles[i] != null)
                     {
                         loadTexture(i, textureFiles[i]);
                     }
@@ -59,7 +59,7 @@ using Object = UnityEngine.Object;
             {
                 for (int i = 0; i < motionsFiles.Count; i++)
                 {
-                    if (motionsFiles != null)
+                    if (motionsFiles[i] != null)
                     {
                         // The key is the asset name without ".mtn", which StartMotion looks up; a
                         // duplicate name makes Add throw and stops the rest of Awake.
@@ -72,7 +72,7 @@ using Object = UnityEngine.Object;
             {
                 for (int i = 0; i < expressionsFiles.Count; i++)
                 {
-                    if (expressionsFiles != null)
+                    if (expressionsFiles[i] != null)
                     {
                         // Expression names are kept unchanged; a duplicate name throws as it does
                         // for motions.
@@ -173,6 +173,11 @@ using Object = UnityEngine.Object;
             eyeBlink.setInterval(1000);
             eyeBlink.setEyeMotion(100, 100, 100);
             eyeBlink.setParam(live2DModel);
+
+            if (physics != null)
+            {
+                physics.updateParam(live2DModel);
+            }
 
             if (pose != null)
             {

@@ -55,7 +55,7 @@ public class PathAgent:MonoBehaviour
 
         time += Time.deltaTime;
         // The timeout ends the walk only while the path is still pending. Once a path exists, the
-        // agent keeps going until it is within stoppingDistance.
+        // agent keeps going until it is within stoppingDistance of the path's end.
         if(time > pathFindTimeOut && agent.pathPending)
         {
             if(agent != null)
@@ -71,8 +71,8 @@ public class PathAgent:MonoBehaviour
             return;
         }
 
-        // Distance is measured in 3D to the requested point.
-        if((transform.position - target).magnitude <= agent.stoppingDistance)
+        // Distance is measured along the path to its end, the nearest reachable point to the target.
+        if(!agent.pathPending && agent.remainingDistance <= agent.stoppingDistance)
         {
             if(agent != null)
             {

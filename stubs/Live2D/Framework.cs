@@ -39,4 +39,5 @@ public class L2DPose : Loaded
 public class L2DPhysics : Loaded
 {
     public static L2DPhysics load(byte[] data) => new L2DPhysics { data = data };
+    public void updateParam(Live2DModelUnity model) => model.updatedBy.Add(this);
 }

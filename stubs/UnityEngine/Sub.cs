@@ -11,7 +11,8 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.AI
 {
-	// No navmesh: while enabled with a destination it walks straight there at speed per second.
+	// The navmesh is flat ground at the agent's height: while enabled with a destination it walks
+	// straight to the point of the ground under or over it at speed per second.
 	public class NavMeshAgent : Behaviour
 	{
 		Vector3 dest;
@@ -19,7 +20,8 @@ namespace UnityEngine.AI
 		public float stoppingDistance { get; set; }
 		public bool pathPending => false;
 		public bool hasPath { get; private set; }
-		public bool SetDestination(Vector3 target) { dest = target; return hasPath = true; }
+		public float remainingDistance => hasPath ? (dest - transform.position).magnitude : 0;
+		public bool SetDestination(Vector3 target) { dest = new Vector3(target.x, transform.position.y, target.z); return hasPath = true; }
 		public void ResetPath() => hasPath = false;
 
 		void Update()

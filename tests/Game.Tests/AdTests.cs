@@ -173,7 +173,9 @@ public class AdTests
     [Fact]
     public void CancelledShowNeverReports()
     {
-        var m = Make();
+        var m = Make(init: false);
+        m.CancelAllAdsShow();
+        m.InitWithRemoteConfig();
         var got = new List<string>();
         m.LoadToShowAd("reward_video", 5, (n, r) => got.Add(n));
         m.CancelAllAdsShow();

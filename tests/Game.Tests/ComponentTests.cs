@@ -56,6 +56,7 @@ public class ComponentTests
             return string.Concat(System.Array.ConvertAll(bodies, b => b.activeSelf ? b.name : "-"));
         }
         Assert.Equal("-R-", Move(1, 0));
+        Assert.Equal("-R-", Move(0, 0));
         Assert.Equal("L--", Move(-1, 1));
         Assert.Equal("--F", Move(0, 1));
         Assert.Equal("---", Move(0, -1));
@@ -108,5 +109,10 @@ public class ComponentTests
         GameFixture.Frames(90);
         Assert.Equal(new Vector3(2, 0, 0), go.transform.position);
         Assert.Equal(new[] { 7 }, calls);
+
+        // A target above the ground ends at the nearest reachable point.
+        pa.SetTarget(new Vector3(2, 1, 1), 8, (g, id) => calls.Add(id));
+        GameFixture.Frames(30);
+        Assert.Equal(new[] { 7, 8 }, calls);
     }
 }

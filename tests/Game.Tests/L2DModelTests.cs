@@ -34,7 +34,7 @@ public class L2DModelTests
         m.mocFile = moc == null ? null : Asset(moc);
         m.textureFiles = new List<Texture2D> { new Texture2D(), new Texture2D() };
         m.poseFiles = Asset("pose.json");
-        m.motionsFiles = new List<TextAsset> { Asset("idle.mtn"), Asset("tap.mtn") };
+        m.motionsFiles = new List<TextAsset> { Asset("idle.mtn"), null, Asset("tap.mtn") };
         m.expressionsFiles = new List<TextAsset> { Asset("smile.exp.json") };
         m.physicsFile = Asset("physics.json");
         go.SetActive(true);
@@ -69,7 +69,7 @@ public class L2DModelTests
         GameFixture.Frames(1);
         Assert.Equal((Matrix4x4.Translate(new Vector3(3, 4, 0)) * Matrix4x4.Ortho(0, 1280, 1280, 0, -50, 50)).ToString(), model.matrix.ToString());
         Assert.Equal((1, 1), (model.updates, model.draws));
-        Assert.Equal(new[] { "Live2DMotion", "EyeBlinkMotion", "L2DPose" }, model.updatedBy.Select(u => u.GetType().Name));
+        Assert.Equal(new[] { "Live2DMotion", "EyeBlinkMotion", "L2DPhysics", "L2DPose" }, model.updatedBy.Select(u => u.GetType().Name));
 
         model.setRenderMode(0);
         m.gameObject.SendMessage("Update");
