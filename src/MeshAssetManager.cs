@@ -21,12 +21,12 @@ public class MeshAssetManager : AssetManager
 
 	protected override Asset getOrCreateResourceRefObj(string name)
 	{
-		string text = name.ToLower();
-		if (!assets.TryGetValue(text, out var value))
+		string key = name.ToLower();
+		if (!assets.TryGetValue(key, out var asset))
 		{
-			value = new MeshAsset(this, text);
-			assets[text] = value;
+			asset = new MeshAsset(this, key);
+			assets[key] = asset;
 		}
-		return value;
+		return asset;
 	}
 }

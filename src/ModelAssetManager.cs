@@ -21,11 +21,11 @@ public class ModelAssetManager : AssetManager
 
 	protected override Asset getOrCreateResourceRefObj(string name)
 	{
-		string text = name.ToLower();
-		if (!assets.TryGetValue(text, out var value))
+		string key = name.ToLower();
+		if (!assets.TryGetValue(key, out var asset))
 		{
-			assets[text] = value = new ModelAsset(this, text);
+			assets[key] = asset = new ModelAsset(this, key);
 		}
-		return value;
+		return asset;
 	}
 }

@@ -25,13 +25,13 @@ public class SceneAssetManager : AssetManager
 	/// </summary>
 	protected override Asset getOrCreateResourceRefObj(string name)
 	{
-		string text = name.ToLower();
-		if (!assets.TryGetValue(text, out var value))
+		string key = name.ToLower();
+		if (!assets.TryGetValue(key, out var asset))
 		{
-			value = new SceneAsset(this, name);
-			assets[text] = value;
+			asset = new SceneAsset(this, name);
+			assets[key] = asset;
 		}
-		return value;
+		return asset;
 	}
 
 	public void LoadScene(string name, UnityAction<float> onProcessUpdate, UnityAction OnComplete, LoadSceneMode mode)

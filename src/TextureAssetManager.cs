@@ -21,12 +21,12 @@ public class TextureAssetManager : AssetManager
 
 	protected override Asset getOrCreateResourceRefObj(string name)
 	{
-		string text = name.ToLower();
-		if (!assets.TryGetValue(text, out var value))
+		string key = name.ToLower();
+		if (!assets.TryGetValue(key, out var asset))
 		{
-			value = new TextureAsset(this, text);
-			assets[text] = value;
+			asset = new TextureAsset(this, key);
+			assets[key] = asset;
 		}
-		return value;
+		return asset;
 	}
 }
