@@ -24,7 +24,7 @@ public class CollisionAgent : MonoBehaviour
 	{
 		if (onEnter != null)
 		{
-			onEnter(base.gameObject, other);
+			onEnter(gameObject, other);
 		}
 	}
 
@@ -32,7 +32,7 @@ public class CollisionAgent : MonoBehaviour
 	{
 		if (OnExit != null)
 		{
-			OnExit(base.gameObject, other);
+			OnExit(gameObject, other);
 		}
 	}
 
@@ -40,7 +40,7 @@ public class CollisionAgent : MonoBehaviour
 	{
 		if (OnStay != null)
 		{
-			OnStay(base.gameObject, other);
+			OnStay(gameObject, other);
 		}
 	}
 
