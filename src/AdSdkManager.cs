@@ -165,9 +165,9 @@ public class AdSdkManager : MonoBehaviour
 
 	public void CreateSdkViewCtrs()
 	{
-		foreach (var y in adUnitGroup.Values)
+		foreach (var adUnit in adUnitGroup.Values)
 		{
-			y.CreateSdkViewCtrs();
+			adUnit.CreateSdkViewCtrs();
 		}
 	}
 	#endregion
@@ -178,9 +178,9 @@ public class AdSdkManager : MonoBehaviour
 		{
 			return;
 		}
-		foreach (var y in adUnitGroup.Values)
+		foreach (var adUnit in adUnitGroup.Values)
 		{
-			y.CancelLoadToShow();
+			adUnit.CancelLoadToShow();
 		}
 	}
 
