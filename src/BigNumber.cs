@@ -116,7 +116,7 @@ public class BigNumber
         for (; i < pow26s.Count; ++i)
         {
             t = index / pow26s[i];
-            retStrTemp.Append((char)(t + (int)'a' - 1));
+            retStrTemp.Append((char)(t + 'a' - 1));
             index -= t * pow26s[i];
         }
 
@@ -408,7 +408,7 @@ public class BigNumber
     }
 
     /// <summary>
-    /// 0 == 1 == 2
+    /// 0 when one equals two, 1 when one is greater, 2 when one is less.
     /// </summary>
     public static int Compare(string one, string two)
     {
