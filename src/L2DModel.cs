@@ -103,21 +103,18 @@ using Object = UnityEngine.Object;
 
         private void loadModelData(byte[] data)
         {
-            Live2DModelUnity model;
-            model = live2DModel = Live2DModelUnity.loadModel(data);
-            model.saveParam();
+            live2DModel = Live2DModelUnity.loadModel(data);
+            live2DModel.saveParam();
             if (Live2D.getError() != Live2D.L2D_NO_ERROR)
             {
                 Debug.LogError("Error : Failed to loadModelData().");
                 return;
             }
 
-            model.getCanvasWidth();
-            model.getCanvasHeight();
-            float f = model.getCanvasWidth();
+            float width = live2DModel.getCanvasWidth();
             // Width is used for both axes, giving a square canvas region; with width 1280, x
             // 0..1280 and y 0..1280 map to clip space, y=0 at the top.
-            live2DCanvasPos = Matrix4x4.Ortho(0, f, f, 0, -50.0f, 50.0f);
+            live2DCanvasPos = Matrix4x4.Ortho(0, width, width, 0, -50.0f, 50.0f);
         }
 
         private void loadTexture(int no, Texture2D tex)
@@ -127,8 +124,7 @@ using Object = UnityEngine.Object;
 
         private AMotion loadMotion(string name, byte[] data)
         {
-            Live2DMotion motion = null;
-            motion = Live2DMotion.loadMotion(data);
+            Live2DMotion motion = Live2DMotion.loadMotion(data);
 
             if (name != null)
             {

@@ -31,7 +31,6 @@ public class Live2DModelUnity
         return m;
     }
     public float getCanvasWidth() => width;
-    public float getCanvasHeight() => height;
     public void saveParam() { }
     public void setTexture(int no, Texture2D tex) => textures[no] = tex;
     public void setMatrix(Matrix4x4 m) => matrix = m;
